@@ -1,0 +1,23 @@
+#!/bin/sh
+# Builds both programs and the tests, then runs the tests under Mono and Xvfb with xunit's console
+# runner, against the stand-ins in stubs/. Ends with a line "N passed, N failed".
+set -e
+cd "$(dirname "$0")/.."
+dotnet build Programs.sln -v q -nologo
+if [ -z "$DISPLAY" ]; then
+  Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  trap 'kill $!' EXIT
+  export DISPLAY=:97
+  sleep 1
+fi
+sh stubs/printer.sh >/dev/null 2>&1 || echo "no printer: the printing tests will fail"
+packages=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: *//')
+# the tests keep their settings, registry and temporary files apart from the user's
+export HOME="$(mktemp -d)" TMPDIR="$(mktemp -d)" MONO_IOMAP=all
+set +e
+mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/Tests.exe -noappdomain -parallel none "$@" | tee "$TMPDIR/out.txt"
+status=$?
+set -e
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$TMPDIR/out.txt" | tail -1 |
+  { read total errors failed skipped; echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"; }
+exit $status
