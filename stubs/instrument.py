@@ -14,6 +14,7 @@ import argparse
 import atexit
 import os
 import pty
+import select
 import signal
 import struct
 import subprocess
@@ -48,6 +49,25 @@ def encode(members):
     for start in range(0, len(records), 50):
         reply += frame(2, records[start:start + 50])
     return reply
+
+
+def receive(master, folder):
+    """YMODEM upload into folder by lrzsz's rb, relayed through pipes so rb leaves the terminal's mode alone."""
+    os.makedirs(folder, exist_ok=True)
+    rb = subprocess.Popen(["rb", "-b", "-y"], stdin=subprocess.PIPE, stdout=subprocess.PIPE,
+                          stderr=subprocess.DEVNULL, cwd=folder)
+    output = rb.stdout.fileno()
+    while True:
+        ready = select.select([master, output], [], [], 0.1)[0]
+        if master in ready and rb.poll() is None:
+            rb.stdin.write(os.read(master, 4096))
+            rb.stdin.flush()
+        if output in ready:
+            data = os.read(output, 4096)
+            if not data:
+                break
+            os.write(master, data)
+    rb.wait()
 
 
 def main():
@@ -90,9 +110,7 @@ def main():
             elif command == b"data" and args.data:
                 os.write(master, encode(load_members(args.data)))
             elif command == b"update" and args.update_dir:
-                os.makedirs(args.update_dir, exist_ok=True)
-                subprocess.run(["rb", "-b", "-y"], stdin=master, stdout=master,
-                               stderr=subprocess.DEVNULL, cwd=args.update_dir)
+                receive(master, args.update_dir)
                 buffer = b""
             print("<", command[:8], flush=True)
 

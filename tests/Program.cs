@@ -1,13 +1,48 @@
 using System;
+using System.Diagnostics;
+using System.Windows.Forms;
 
 namespace Tests
 {
-    /// <summary>Runs a program's window in a process of its own, for the tests that end the process.</summary>
+    /// <summary>
+    /// Runs FlashUpdate's window in a process of its own, for the tests of its closing, which ends
+    /// the process: "flash-close FILE" picks FILE with 选择文件 and closes the window;
+    /// "flash-start" prints the path that the window shows at start.
+    /// </summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
+            Ui.Run(() =>
+            {
+                FlashUpdate.Form1 form = new FlashUpdate.Form1();
+                form.Show();
+                if (args[0] == "flash-close")
+                {
+                    Ui.FilePaths.Enqueue(args[1]);
+                    Ui.Click(form, "btnFilePath");
+                    form.Close();
+                }
+                Console.Write(Ui.Get<TextBox>(form, "txtBoxFliePath").Text);
+            });
             return 0;
+        }
+
+        /// <summary>Runs this program with the arguments and the temporary folder given; returns what it printed.</summary>
+        public static string RunSelf(string tempDir, params string[] args)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\" " + string.Join(" ", args))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            info.EnvironmentVariables["TMPDIR"] = tempDir;
+            using (Process process = Process.Start(info))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return process.ExitCode == 0 ? output : "exit " + process.ExitCode;
+            }
         }
     }
 }

@@ -18,7 +18,9 @@ namespace Tests
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
+                RedirectStandardError = true,
             });
+            process.BeginErrorReadLine();
             string line = process.StandardOutput.ReadLine();
             if (line == null)
             {
@@ -50,6 +52,12 @@ namespace Tests
             listener.Stop();
             url = "http://127.0.0.1:" + port;
             return new Stand("update_server.py", root + " --port " + port + " " + arguments);
+        }
+
+        /// <summary>Makes the update server's folder anew, as the served one changes.</summary>
+        public static void Make(string root, string arguments)
+        {
+            Process.Start("python3", "\"" + Path.Combine(Ui.Root, "stubs", "update_server.py") + "\" " + root + " --no-serve " + arguments).WaitForExit();
         }
 
         public void Dispose()
