@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Tests
@@ -7,12 +8,18 @@ namespace Tests
     /// <summary>
     /// Runs FlashUpdate's window in a process of its own, for the tests of its closing, which ends
     /// the process: "flash-close FILE" picks FILE with 选择文件 and closes the window;
-    /// "flash-start" prints the path that the window shows at start.
+    /// "flash-start" prints the path that the window shows at start. Started with no arguments, as
+    /// 软件更新 starts its download of this file, it leaves FILE.started beside itself.
     /// </summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
+            if (args.Length == 0)
+            {
+                File.WriteAllText(typeof(Program).Assembly.Location + ".started", "");
+                return 0;
+            }
             Ui.Run(() =>
             {
                 FlashUpdate.Form1 form = new FlashUpdate.Form1();

@@ -36,6 +36,14 @@ namespace Tests
                     action();
                 }
             });
+            // Forms left at exit must not be finalized: Mono's Form finalizer fails once GDI+ has shut down.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            {
+                foreach (Form form in seen.Concat(Application.OpenForms.Cast<Form>()))
+                {
+                    GC.SuppressFinalize(form);
+                }
+            };
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
@@ -109,36 +117,44 @@ namespace Tests
             Get<ToolStripButton>(form, button).PerformClick();
         }
 
+        /// <summary>
+        /// Hands each new form on through BeginInvoke, so that a dialog which the handling opens
+        /// in turn runs its modal loop outside this timer's tick.
+        /// </summary>
         private static void Answer()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (!form.Visible || !seen.Add(form))
+                if (form.Visible && seen.Add(form))
                 {
-                    continue;
+                    form.BeginInvoke(new Action(() => Handle(form)));
                 }
-                Func<Form, bool> handler = handlers.FirstOrDefault(h => h(form));
-                if (handler != null)
+            }
+        }
+
+        private static void Handle(Form form)
+        {
+            Func<Form, bool> handler = handlers.FirstOrDefault(h => h(form));
+            if (handler != null)
+            {
+                handlers.Remove(handler);
+            }
+            else if (form.GetType().Name == "MessageBoxForm")
+            {
+                Messages.Add(Get<string>(form, "msgbox_text"));
+                form.Close();
+            }
+            else if (form.GetType().Name == "DialogForm")
+            {
+                object dialog = Get<object>(form, "owner");
+                string path = FilePaths.Count > 0 ? FilePaths.Dequeue() : null;
+                if (path == null)
                 {
-                    handlers.Remove(handler);
-                }
-                else if (form.GetType().Name == "MessageBoxForm")
-                {
-                    Messages.Add(Get<string>(form, "msgbox_text"));
                     form.Close();
+                    return;
                 }
-                else if (form.GetType().Name == "DialogForm")
-                {
-                    object dialog = Get<object>(form, "owner");
-                    string path = FilePaths.Count > 0 ? FilePaths.Dequeue() : null;
-                    if (path == null)
-                    {
-                        form.Close();
-                        continue;
-                    }
-                    Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                    Get<Button>(dialog, "openSaveButton").PerformClick();
-                }
+                Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Get<Button>(dialog, "openSaveButton").PerformClick();
             }
         }
     }

@@ -200,7 +200,8 @@ namespace 楼板数据处理软件
         private void panChart_Paint(object sender, PaintEventArgs e)
         {
             int index = chkListData.SelectedIndex;
-            if (index >= 0 && PublicValue.listData[index].Value.Count > 0)
+            //数据传输时 listData 会先被清空
+            if (index >= 0 && index < PublicValue.listData.Count && PublicValue.listData[index].Value.Count > 0)
             {
                 DataLBY data = PublicValue.listData[index];
                 DrawCoordinate.DrawXYCoordinate(panChart, data.Value, data.SetValue, selectIndex);

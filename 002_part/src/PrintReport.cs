@@ -500,6 +500,11 @@ namespace 楼板数据处理软件
                         break;
                     }
                 }
+                // A page filled inside the readings ends here; the next page goes on from rows.
+                if (e.HasMorePages)
+                {
+                    break;
+                }
                 // Leaves a gap before the next member. rows returns to 0 so that member starts
                 // with its name line.
                 top += 25;
