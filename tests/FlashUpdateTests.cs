@@ -199,7 +199,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(dir, "calrenor.bin"), "x");
             Assert.DoesNotContain("exit", Program.RunSelf(dir, "flash-close", bin));
             Assert.False(File.Exists(Path.Combine(dir, "ver.cfg")) || File.Exists(Path.Combine(dir, "calrenor.bin")));
-            Assert.Equal(bin, Program.RunSelf(dir, "flash-start"));
+            Assert.Equal(bin + "|https://update-calrenor.example", Program.RunSelf(dir, "flash-start"));
         }
     }
 }

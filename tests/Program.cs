@@ -8,7 +8,7 @@ namespace Tests
     /// <summary>
     /// Runs FlashUpdate's window in a process of its own, for the tests of its closing, which ends
     /// the process: "flash-close FILE" picks FILE with 选择文件 and closes the window;
-    /// "flash-start" prints the path that the window shows at start. Started with no arguments, as
+    /// "flash-start" prints the path and the URL that the window has at start. Started with no arguments, as
     /// 软件更新 starts its download of this file, it leaves FILE.started beside itself.
     /// </summary>
     public static class Program
@@ -30,7 +30,7 @@ namespace Tests
                     Ui.Click(form, "btnFilePath");
                     form.Close();
                 }
-                Console.Write(Ui.Get<TextBox>(form, "txtBoxFliePath").Text);
+                Console.Write(Ui.Get<TextBox>(form, "txtBoxFliePath").Text + "|" + FlashUpdate.Form1.url);
             });
             return 0;
         }
