@@ -19,6 +19,7 @@ import signal
 import struct
 import subprocess
 import sys
+import time
 import tty
 
 TYPES = {"梁": 0, "板": 1, "柱": 2}
@@ -54,6 +55,7 @@ def encode(members):
 def receive(master, folder):
     """YMODEM upload into folder by lrzsz's rb, relayed through pipes so rb leaves the terminal's mode alone."""
     os.makedirs(folder, exist_ok=True)
+    time.sleep(1)  # the instrument restarts into its loader; rb's first 'C' follows a second later
     rb = subprocess.Popen(["rb", "-b", "-y"], stdin=subprocess.PIPE, stdout=subprocess.PIPE,
                           stderr=subprocess.DEVNULL, cwd=folder)
     output = rb.stdout.fileno()

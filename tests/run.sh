@@ -22,5 +22,4 @@ status=${PIPESTATUS[0]}
 set -e
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$TMPDIR/out.txt" | tail -1 |
   { read total errors failed skipped; echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"; }
-echo "runner exit $status" >&2
 exit $status
