@@ -3,18 +3,17 @@
 #   bash stubs/start.sh flash            FlashUpdate, the simulated instrument and the update server
 #   bash stubs/start.sh part [FILE]      板厚检测分析软件, the simulated instrument, the update server
 #                                        and the printer; FILE (.sptd) is opened as a double-click would
-# The stand-ins stop when the program closes. Without DISPLAY the window opens on Xvfb :98.
+# The stand-ins stop when the program closes. Without DISPLAY the window opens on Xvfb (xvfb-run).
 set -e
+if [ -z "$DISPLAY" ]; then
+  exec xvfb-run -a -s "-screen 0 1280x1024x24" bash "$0" "$@"
+fi
 cd "$(dirname "$0")/.."
 dotnet build Programs.sln -v q -nologo >/dev/null
 work=$(mktemp -d)
 export PNP_DEVICES="$work/devices" MONO_IOMAP=all
 pids=()
 trap 'kill "${pids[@]}" 2>/dev/null' EXIT
-if [ -z "$DISPLAY" ]; then
-  Xvfb :98 -screen 0 1280x1024x24 >/dev/null 2>&1 & pids+=($!)
-  export DISPLAY=:98
-fi
 case "$1" in
 flash)
   python3 stubs/instrument.py --model 0x60 --version 1.2.3 --update-dir "$work/received" & pids+=($!)

@@ -1,15 +1,13 @@
 #!/usr/bin/env bash
 # Builds both programs and the tests, then runs the tests under Mono and Xvfb with xunit's console
-# runner, against the stand-ins in stubs/. Ends with a line "N passed, N failed".
+# runner (under xvfb-run when DISPLAY is unset), against the stand-ins in stubs/. Ends with a line
+# "N passed, N failed".
 set -e
+if [ -z "$DISPLAY" ]; then
+  exec xvfb-run -a -s "-screen 0 1280x1024x24" bash "$0" "$@"
+fi
 cd "$(dirname "$0")/.."
 dotnet build Programs.sln -v q -nologo
-if [ -z "$DISPLAY" ]; then
-  Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
-  trap 'kill $!' EXIT
-  export DISPLAY=:97
-  sleep 1
-fi
 sh stubs/printer.sh >/dev/null 2>&1 || echo "no printer: the printing tests will fail"
 packages=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: *//')
 # the tests keep their settings, registry and temporary files apart from the user's
