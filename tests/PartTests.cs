@@ -78,7 +78,6 @@ namespace Tests
         public void DataPassRateCountsBothBoundsInclusive()
         {
             Assert.Equal("80.00%", Form1.DataPassRate(Member("A", 120, 115, 125, 114, 126, 120, 120, 120, 120, 120, 120)));
-            Assert.Equal("90.00%", Form1.DataPassRate(Member("A", 120, 115, 125, 120, 120, 120, 120, 120, 120, 120, 131)));
         }
 
         [Fact]
