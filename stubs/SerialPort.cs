@@ -3,6 +3,7 @@
 // and writes the port's device file (PortName is its path) through libc; a background thread
 // raises DataReceived when new bytes arrive, as on Windows. Only the members the programs call.
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Reflection;
@@ -18,7 +19,8 @@ namespace 楼板数据处理软件
 {
     public class SerialPort
     {
-        private const int O_RDWR = 2, O_NOCTTY = 0x100, TCIFLUSH = 0, FIONREAD = 0x541B;
+        private const int O_RDWR = 2, O_NOCTTY = 0x100, TCIFLUSH = 0, EINTR = 4;
+        private const ulong FIONREAD = 0x541B;
         private const short POLLIN = 1;
 
         [StructLayout(LayoutKind.Sequential)]
@@ -28,8 +30,8 @@ namespace 楼板数据处理软件
         [DllImport("libc")] private static extern int close(int fd);
         [DllImport("libc", SetLastError = true)] private static extern IntPtr read(int fd, byte[] buffer, IntPtr count);
         [DllImport("libc", SetLastError = true)] private static extern IntPtr write(int fd, byte[] buffer, IntPtr count);
-        [DllImport("libc")] private static extern int poll([In, Out] PollFd[] fds, uint count, int timeout);
-        [DllImport("libc")] private static extern int ioctl(int fd, int request, out int value);
+        [DllImport("libc", SetLastError = true)] private static extern int poll([In, Out] PollFd[] fds, ulong count, int timeout);
+        [DllImport("libc")] private static extern int ioctl(int fd, ulong request, out int value);
         [DllImport("libc")] private static extern int tcflush(int fd, int queue);
 
         private int fd = -1;
@@ -96,23 +98,32 @@ namespace 楼板数据处理软件
 
         public int Read(byte[] buffer, int offset, int count)
         {
-            PollFd[] fds = { new PollFd { fd = fd, events = POLLIN } };
             if (fd < 0)
             {
                 throw new InvalidOperationException("The port is closed.");
             }
-            if (poll(fds, 1, ReadTimeout) == 0)
-            {
-                throw new TimeoutException("The operation has timed out.");
-            }
+            PollFd[] fds = { new PollFd { fd = fd, events = POLLIN } };
             byte[] data = new byte[count];
-            int n = (int)read(fd, data, (IntPtr)count);
-            if (n <= 0)
+            Stopwatch watch = Stopwatch.StartNew();
+            while (true)
             {
-                throw new IOException("Read failed on " + PortName);
+                // poll 和 read 被信号打断（EINTR，如 Mono 的垃圾回收）时按剩余时间重来
+                int ready = poll(fds, 1, ReadTimeout < 0 ? -1 : Math.Max(0, ReadTimeout - (int)watch.ElapsedMilliseconds));
+                if (ready == 0)
+                {
+                    throw new TimeoutException("The operation has timed out.");
+                }
+                int n = ready > 0 ? (int)read(fd, data, (IntPtr)count) : -1;
+                if (n > 0)
+                {
+                    Buffer.BlockCopy(data, 0, buffer, offset, n);
+                    return n;
+                }
+                if (n == 0 || Marshal.GetLastWin32Error() != EINTR)
+                {
+                    throw new IOException("Read failed on " + PortName);
+                }
             }
-            Buffer.BlockCopy(data, 0, buffer, offset, n);
-            return n;
         }
 
         public void Write(string text)
@@ -132,6 +143,10 @@ namespace 楼板数据处理软件
                 byte[] data = new byte[count];
                 Buffer.BlockCopy(buffer, offset, data, 0, count);
                 int n = (int)write(fd, data, (IntPtr)count);
+                if (n < 0 && Marshal.GetLastWin32Error() == EINTR)
+                {
+                    continue;
+                }
                 if (n < 0)
                 {
                     throw new IOException("Write failed on " + PortName);

@@ -15,7 +15,7 @@ export PDF_DIR="$HOME/PDF"
 mkdir -p "$PDF_DIR"
 export HOME="$(mktemp -d)" TMPDIR="$(mktemp -d)" MONO_IOMAP=all
 set +e
-mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/Tests.exe -noappdomain -parallel none "$@" | tee "$TMPDIR/out.txt"
+timeout 1200 mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/Tests.exe -noappdomain -parallel none "$@" | tee "$TMPDIR/out.txt"
 status=${PIPESTATUS[0]}
 set -e
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$TMPDIR/out.txt" | tail -1 |
