@@ -215,18 +215,27 @@ namespace Tests
         [Fact]
         public void TransferBringsInstrumentMembersIntoWindow()
         {
-            using (Instrument(transferred))
+            // the reply is handled on the UI thread: controls refuse other threads, as under a debugger
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
             {
-                Ui.Run(() =>
+                using (Instrument(transferred))
                 {
-                    Form1 form = Start(Member("OLD", 120, 120));
-                    Ui.OnForm<DateTransferForm>(transfer => Ui.Click(transfer, "btnStartTrans"));
-                    Ui.ClickTool(form, "btnTransfer");
-                    Assert.Empty(Ui.Messages);
-                    Assert.Equal(Show(transferred), Show(PublicValue.listData));
-                    Assert.Equal(new[] { "HD000001", "HD2", "L3" }, Items(form));
-                    form.Hide();
-                });
+                    Ui.Run(() =>
+                    {
+                        Form1 form = Start(Member("OLD", 120, 120));
+                        Ui.OnForm<DateTransferForm>(transfer => Ui.Click(transfer, "btnStartTrans"));
+                        Ui.ClickTool(form, "btnTransfer");
+                        Assert.Empty(Ui.Messages);
+                        Assert.Equal(Show(transferred), Show(PublicValue.listData));
+                        Assert.Equal(new[] { "HD000001", "HD2", "L3" }, Items(form));
+                        form.Hide();
+                    });
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
             }
         }
 
@@ -278,6 +287,11 @@ namespace Tests
                 Assert.Equal(1, Pages(report));
                 PublicValue.listChecked.Add(Member("P2", 120, Enumerable.Range(100, 30).ToArray()));
                 Assert.Equal(2, Pages(report));
+                // readings that fill the first page up to the gap after them: the member is not printed again
+                PageSettings page = report.PrintDoc.DefaultPageSettings;
+                PublicValue.listChecked.Clear();
+                PublicValue.listChecked.Add(Member("P3", 120, Enumerable.Range(100, (page.Bounds.Height - 2 * page.Margins.Top - 250) / 25).ToArray()));
+                Assert.Equal(1, Pages(report));
             });
         }
 

@@ -41,12 +41,11 @@ namespace 楼板数据处理软件
                     SetSerialInfo(serialPortName, 115200);//传输用 115200
                     // Short pause after opening the port before the first write.
                     Thread.Sleep(100);
-                    // The epoch converted to local time, subtracted from local now, gives seconds
-                    // since 1970 UTC. The instrument receives "time", that count as 4 bytes in
+                    // The epoch subtracted from UTC now gives seconds since 1970 UTC, in summer
+                    // time too. The instrument receives "time", that count as 4 bytes in
                     // BitConverter (little-endian on usual hardware) order, then CRLF.
                     DateTime date1 = new DateTime(1970, 1, 1);
-                    DateTime time = TimeZone.CurrentTimeZone.ToLocalTime(date1);
-                    uint now = Convert.ToUInt32((DateTime.Now - time).TotalSeconds);
+                    uint now = Convert.ToUInt32((DateTime.UtcNow - date1).TotalSeconds);
                     List<byte> byteList = new List<byte>();
                     byteList.AddRange(Encoding.Default.GetBytes("time"));
                     byteList.AddRange(BitConverter.GetBytes(now));
@@ -118,12 +117,22 @@ namespace 楼板数据处理软件
         }
 
         /// <summary>
-        /// Runs on the serial port's event thread. It waits until no new bytes arrive for 20 ms,
-        /// then treats the whole burst as one transfer. A pause of more than about 20 ms inside the
-        /// instrument's reply splits the download.
+        /// Raised on the serial port's event thread and handed on to the UI thread, where it
+        /// waits until no new bytes arrive for 20 ms, then treats the whole burst as one transfer.
+        /// A pause of more than about 20 ms inside the instrument's reply splits the download.
         /// </summary>
         void ReceiveData(object sender, SerialDataReceivedEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new SerialDataReceivedEventHandler(ReceiveData), sender, e);
+                return;
+            }
+            // Events queued before the transfer closed the port have nothing left to read.
+            if (!serial.IsOpen)
+            {
+                return;
+            }
             this.labTransInfo.Text = "正在传输数据，请稍后...";
             PublicValue.listData.Clear();
             try
@@ -154,9 +163,11 @@ namespace 楼板数据处理软件
                 // Setting DialogResult closes the dialog and reports success to the caller.
                 this.DialogResult = DialogResult.OK;
             }
-            catch (Exception )
+            catch (Exception ex)
             {
-                ;
+                serial.Close();
+                MessageBox.Show(ex.Message, "数据传输出错！", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Close();
             }
         }
 
@@ -283,7 +294,8 @@ namespace 楼板数据处理软件
             }
             catch (Exception )
             {
-                ;
+                MessageBox.Show("数据错误！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
             //清除多余数据
@@ -327,7 +339,8 @@ namespace 楼板数据处理软件
             }
             catch (Exception )
             {
-                ;
+                MessageBox.Show("数据错误！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
             try
@@ -367,7 +380,8 @@ namespace 楼板数据处理软件
             }
             catch (Exception )
             {
-                ;
+                MessageBox.Show("数据错误！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
             byte[] data = vs.ToArray();
@@ -420,7 +434,7 @@ namespace 楼板数据处理软件
             }
             catch (Exception )
             {
-                ;
+                MessageBox.Show("数据错误！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -617,7 +631,7 @@ namespace 楼板数据处理软件
             }
             catch
             {
-                return null;
+                return new string[0];
             }
             finally
             {

@@ -66,8 +66,12 @@ namespace 楼板数据处理软件
         private void WebClient_DownloadProgressChanged(Object sender, DownloadProgressChangedEventArgs e)
         {
             this.prgbarDown.Minimum = 0;
-            this.prgbarDown.Maximum = (int)e.TotalBytesToReceive;
-            this.prgbarDown.Value = (int)e.BytesReceived;
+            // 服务器没有给出文件长度时总数为 -1，进度条不动
+            if (e.TotalBytesToReceive >= 0)
+            {
+                this.prgbarDown.Maximum = (int)e.TotalBytesToReceive;
+                this.prgbarDown.Value = (int)e.BytesReceived;
+            }
             this.labPercent.Text = e.ProgressPercentage.ToString() + "%";
         }
 
@@ -94,8 +98,9 @@ namespace 楼板数据处理软件
                     this.Close();
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show("软件更新失败！" + ex.Message, "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.Close();
             }
          

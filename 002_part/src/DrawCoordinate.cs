@@ -164,7 +164,12 @@ namespace 楼板数据处理软件
             
             g.FillEllipse(Brushes.Red, listPoints[sIndex].X - 5, listPoints[sIndex].Y - 5, 10, 10);
 
-            pan.CreateGraphics().DrawImage(map, 0, 0); 
+            using (Graphics panGraphics = pan.CreateGraphics())
+            {
+                panGraphics.DrawImage(map, 0, 0);
+            }
+            g.Dispose();
+            map.Dispose();
           
             movesX = pan.AutoScrollPosition.X;
         }

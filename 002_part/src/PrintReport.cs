@@ -84,6 +84,7 @@ namespace 楼板数据处理软件
                 pdialog.Height = PreviewDisplayHeight();
                 pdialog.Icon = 楼板数据处理软件.Properties.Resources.logo64;
                 pdialog.ShowDialog();
+                pdialog.Dispose();
             }
 
         }
@@ -104,6 +105,7 @@ namespace 楼板数据处理软件
             pdialog.Height = PreviewDisplayHeight();
             pdialog.Icon = 楼板数据处理软件.Properties.Resources.logo64;
             pdialog.ShowDialog();
+            pdialog.Dispose();
 
         }
         public void PrintData()
@@ -133,7 +135,9 @@ namespace 楼板数据处理软件
                                                dialog.PrinterSettings.DefaultPageSettings.PaperSize.Width,
                                                dialog.PrinterSettings.DefaultPageSettings.PaperSize.Height);
 
-            return dialog.ShowDialog();
+            DialogResult result = dialog.ShowDialog();
+            dialog.Dispose();
+            return result;
         }
         /// <summary>
         /// Applies the same page setup as DisplayPrintDialog. The dialog only supplies the default
@@ -153,6 +157,7 @@ namespace 楼板数据处理软件
             printDoc.DefaultPageSettings.PaperSize = new PaperSize(dialog.PrinterSettings.DefaultPageSettings.PaperSize.PaperName,
                                                dialog.PrinterSettings.DefaultPageSettings.PaperSize.Width,
                                                dialog.PrinterSettings.DefaultPageSettings.PaperSize.Height);
+            dialog.Dispose();
         }
 
         /// <summary>
@@ -505,10 +510,11 @@ namespace 楼板数据处理软件
                 {
                     break;
                 }
-                // Leaves a gap before the next member. rows returns to 0 so that member starts
-                // with its name line.
+                // Leaves a gap before the next member. rows returns to 0 and dataN moves on, so
+                // the next member starts with its name line, on the next page if this one is full.
                 top += 25;
                 rows = 0;
+                dataN++;
                 if (top + 25 > pageSetting.Bounds.Height - T)
                 {
                     currentPage++;
@@ -516,7 +522,6 @@ namespace 楼板数据处理软件
                     e.HasMorePages = true;
                     break;
                 }
-                dataN++;
             }
             // Ends the job once every checked member has been drawn.
             if (dataN == PublicValue.listChecked.Count)

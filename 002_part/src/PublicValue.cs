@@ -3,6 +3,7 @@ using System.Linq;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Security.AccessControl;
+using System.Security.Principal;
 
 namespace 楼板数据处理软件
 {
@@ -52,10 +53,10 @@ namespace 楼板数据处理软件
             // them back.
             FileSecurity fileSecurity = fileInfo.GetAccessControl();
 
-            //检查"Everyone"用户的权限，有则添加，无则修改。
-            fileSecurity.AddAccessRule(new FileSystemAccessRule(@"Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+            //当前用户完全控制；"Users"用户只读，其他帐户不能改写或删除数据。
+            fileSecurity.AddAccessRule(new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.FullControl, AccessControlType.Allow));
             //检查"Users"用户的权限，有则添加，无则修改。
-            fileSecurity.AddAccessRule(new FileSystemAccessRule(@"Users", FileSystemRights.FullControl, AccessControlType.Allow));
+            fileSecurity.AddAccessRule(new FileSystemAccessRule(@"Users", FileSystemRights.ReadAndExecute, AccessControlType.Allow));
 
             fileInfo.SetAccessControl(fileSecurity);
         }
@@ -63,18 +64,20 @@ namespace 楼板数据处理软件
         public static void AddSecurityControll2Folder(string dirPath)
         {
             DirectoryInfo dirinfo = new DirectoryInfo(dirPath);
-            DirectorySecurity dirSecurity = dirinfo.GetAccessControl(AccessControlSections.All);
+            DirectorySecurity dirSecurity = dirinfo.GetAccessControl(AccessControlSections.Access);
             // These inheritance flags make the rules apply to files and subfolders inside the
             // folder as well.
             InheritanceFlags inherits = InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit;
-            FileSystemAccessRule readAllow = new FileSystemAccessRule(@"Everyone",
+            // The current user gets full control; "Users" may only read, so other accounts can't
+            // change or delete the data.
+            FileSystemAccessRule readAllow = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User,
                                 FileSystemRights.FullControl,
                                 inherits,
                                 PropagationFlags.None,
                                 AccessControlType.Allow);
             //检查"Users"用户的权限，有则添加，无则修改。
             FileSystemAccessRule readAllow2 = new FileSystemAccessRule(@"Users",
-                                FileSystemRights.FullControl,
+                                FileSystemRights.ReadAndExecute,
                                 inherits,
                                 PropagationFlags.None,
                                 AccessControlType.Allow);
