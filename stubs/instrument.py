@@ -5,6 +5,7 @@ It links the terminal as "USB-SERIAL CH340" in the folder that PNP_DEVICES names
 that the stand-in ManagementObjectSearcher reads) and answers the programs as the instrument does:
   time + 4 bytes + CRLF   accepted, no reply
   ver                     model code, major, minor, patch, then the .bin name if one is given
+                          (with --split N in two parts: N bytes, the rest 50 ms later)
   data                    the members of the data file, in frames 55 AA 01 / 55 AA 02
   update                  receives a YMODEM upload with lrzsz's rb into --update-dir
                           (without --update-dir it never answers, like a dead bootloader)
@@ -78,6 +79,7 @@ def main():
     parser.add_argument("--model", type=lambda s: int(s, 0), default=0x60, help="model code, e.g. 0x60")
     parser.add_argument("--version", default="1.0.0", help="firmware version X.Y.Z")
     parser.add_argument("--bin", default="", help=".bin name sent after the version bytes")
+    parser.add_argument("--split", type=int, default=0, help="send the reply to ver in two parts, N bytes first")
     parser.add_argument("--data", help="data file sent on data")
     parser.add_argument("--update-dir", help="folder that receives the YMODEM upload")
     args = parser.parse_args()
@@ -108,7 +110,12 @@ def main():
                 break
             command, buffer = buffer[:end], buffer[end + 2:]
             if command == b"ver":
-                os.write(master, version + args.bin.encode())
+                reply = version + args.bin.encode()
+                if args.split:
+                    os.write(master, reply[:args.split])
+                    time.sleep(0.05)
+                    reply = reply[args.split:]
+                os.write(master, reply)
             elif command == b"data" and args.data:
                 os.write(master, encode(load_members(args.data)))
             elif command == b"update" and args.update_dir:

@@ -51,7 +51,8 @@ namespace Tests
                 Ui.Run(() =>
                 {
                     Form1 form = Start();
-                    Form1.filePath = bin;
+                    Ui.FilePaths.Enqueue(bin);
+                    Ui.Click(form, "btnFilePath");
                     int bar = -1;
                     Ui.OnForm(f => { if (f.GetType().Name == "MessageBoxForm") bar = Ui.Get<ProgressBar>(form, "DownloadProgressBar").Value; return false; });
                     Ui.Click(form, "btnUpdate");
@@ -73,7 +74,8 @@ namespace Tests
                 Ui.Run(() =>
                 {
                     Form1 form = Start();
-                    Form1.filePath = bin;
+                    Ui.FilePaths.Enqueue(bin);
+                    Ui.Click(form, "btnFilePath");
                     Ui.Click(form, "btnUpdate");
                     Ui.Pump(() => Ui.Messages.Count > 0, 30);
                     Assert.Equal(new[] { "升级失败" }, Ui.Messages);
@@ -91,7 +93,8 @@ namespace Tests
             Ui.Run(() =>
             {
                 Form1 form = Start();
-                Form1.filePath = bin;
+                Ui.FilePaths.Enqueue(bin);
+                Ui.Click(form, "btnFilePath");
                 Ui.Click(form, "btnUpdate");
                 Assert.Equal(new[] { "没有发现仪器，请检查数据线连接！" }, Ui.Messages);
                 Form1.filePath = bin + ".missing";
@@ -154,6 +157,14 @@ namespace Tests
                     Stand.Make(root, "--firmware zx601-lb.bin=9.9.9");
                     Ui.Click(form, "btnAuto");
                     Assert.Equal("没有可用的更新！", tip.Text);
+
+                    // the reply to ver arriving in two parts still gives version and .bin name
+                    Stand.Make(root, "--firmware calrenor-lb.bin=1.2.4");
+                    using (Stand.Instrument("--version 1.2.3 --bin calrenor-lb.bin --split 2"))
+                    {
+                        Ui.Click(form, "btnAuto");
+                    }
+                    Assert.Equal("发现新版本v1.2.4可以升级！", tip.Text);
                     form.Hide();
                 });
             }

@@ -17,6 +17,7 @@ namespace FlashUpdate
         public static byte[] verInfo = new byte[4];
         public static byte[] verUrl = new byte[4];
         public static List<char> listBinName = new List<char>();
+        private static int verReceived;//已收到的版本回复字节数
         public static string url = "https://update-calrenor.example";
         public static string urlDefaut = "https://update-calrenor.example";
         public string serialPortName;
@@ -115,7 +116,7 @@ namespace FlashUpdate
             tempPath = Path.GetTempPath();
             url = Properties.Settings.Default.urlSet;
             txtBoxFliePath.Text = Properties.Settings.Default.path;
-            if (txtBoxFliePath.Text != null)
+            if (!string.IsNullOrEmpty(txtBoxFliePath.Text))
             {
                 btnUpdate.Enabled = true;
                 btnUpdate.Text = "手动升级";
@@ -130,17 +131,21 @@ namespace FlashUpdate
             byte[] readBuffer = new byte[serial.BytesToRead];
             serial.Read(readBuffer, 0, readBuffer.Length);
 
-            listBinName.Clear();
-            for (int i = 0; i < readBuffer.Length; i++)
+            //版本回复可能分几次到达，接在已收到的字节之后
+            lock (listBinName)
             {
-                if (i < 4)
+                for (int i = 0; i < readBuffer.Length; i++)
                 {
-                    verInfo[i] = readBuffer[i];
+                    if (verReceived + i < 4)
+                    {
+                        verInfo[verReceived + i] = readBuffer[i];
+                    }
+                    else
+                    {
+                        listBinName.Add(Convert.ToChar(readBuffer[i]));
+                    }
                 }
-                else
-                {
-                    listBinName.Add(Convert.ToChar(readBuffer[i]));
-                }
+                verReceived += readBuffer.Length;
             }
         }
         /// <summary>
@@ -216,8 +221,8 @@ namespace FlashUpdate
                     serial.DataReceived -= ReceiveData;
                     serial.DataReceived += ReceiveData;
                     //向串口发送授时命令
-                    DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 01, 01));
-                    UInt32 timestamp = Convert.ToUInt32((DateTime.Now - dt1970).TotalSeconds);
+                    DateTime dt1970 = new DateTime(1970, 01, 01);
+                    UInt32 timestamp = Convert.ToUInt32((DateTime.UtcNow - dt1970).TotalSeconds);
 
                     List<byte> list = new List<byte>();
                     list.AddRange(System.Text.Encoding.Default.GetBytes("time"));
@@ -225,6 +230,11 @@ namespace FlashUpdate
                     list.AddRange(System.Text.Encoding.Default.GetBytes("\r\n"));
                     serial.Write(list.ToArray(), 0, list.Count);
                     Thread.Sleep(100);
+                    lock (listBinName)
+                    {
+                        listBinName.Clear();
+                        verReceived = 0;
+                    }
                     serial.Write("ver\r\n");
                     Thread.Sleep(200);
                 }
@@ -264,7 +274,7 @@ namespace FlashUpdate
             }
             catch
             {
-                return null;
+                return new string[0];
             }
             finally
             {
@@ -448,7 +458,11 @@ namespace FlashUpdate
             {
                 if (!serial.IsOpen)
                 {
-                    OpenSerial();
+                    if (OpenSerial() == 1)
+                    {
+                        btnAuto.Enabled = true;
+                        return;
+                    }
                 }
                 serial.Write("ver\r\n");
                 serial.Close();
@@ -465,8 +479,10 @@ namespace FlashUpdate
                                                                    SecurityProtocolType.Tls11 |
                                                                    SecurityProtocolType.Tls12;
                     }
-                    WebClient client = new WebClient() { Credentials = CredentialCache.DefaultCredentials };
-                    client.DownloadFile(verUrlPath, verFileName);
+                    using (WebClient client = new WebClient() { Credentials = CredentialCache.DefaultCredentials })
+                    {
+                        client.DownloadFile(verUrlPath, verFileName);
+                    }
                     int flag = 0;
                     using (StreamReader reader = new StreamReader(verFileName))
                     {
@@ -534,8 +550,10 @@ namespace FlashUpdate
             {
                 try
                 {
-                    WebClient client = new WebClient() { Credentials = CredentialCache.DefaultCredentials };
-                    client.DownloadFile(binUrlPath, binFile);
+                    using (WebClient client = new WebClient() { Credentials = CredentialCache.DefaultCredentials })
+                    {
+                        client.DownloadFile(binUrlPath, binFile);
+                    }
                     labAutoTip.ForeColor = Color.Red;
                     labAutoTip.Text = "发现新版本v" + verUrl[1].ToString() + "."
                                                 + verUrl[2].ToString() + "."
@@ -544,9 +562,11 @@ namespace FlashUpdate
                     btnUpdate.Enabled = true;
                     btnUpdate.Text = "在线升级";
                 }
-                catch (Exception)
+                catch (Exception err)
                 {
-
+                    labAutoTip.ForeColor = SystemColors.HotTrack;
+                    labAutoTip.Text = "没有可用的更新！";
+                    MessageBox.Show(err.Message);
                 }
             }
             else 
@@ -559,9 +579,12 @@ namespace FlashUpdate
         private string FindInstrumentModel()
         {
             string modelStr = "";
-            if (listBinName.Count > 0)
+            lock (listBinName)
             {
-                modelStr = new string(listBinName.ToArray());
+                if (listBinName.Count > 0)
+                {
+                    modelStr = new string(listBinName.ToArray());
+                }
             }
             if (modelStr != "")
             {
