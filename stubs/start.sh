@@ -19,10 +19,10 @@ flash)
   python3 stubs/instrument.py --model 0x60 --version 1.2.3 --update-dir "$work/received" & pids+=($!)
   python3 stubs/update_server.py "$work/server" --port 8765 --firmware calrenor-lb.bin=1.2.4 2>/dev/null & pids+=($!)
   echo "URL → http://127.0.0.1:8765 for 检查更新; the instrument stores what it receives in $work/received"
-  mono 001_FlashUpdate/src/bin/Debug/net48/FlashUpdate.exe
+  mono FlashUpdate/bin/Debug/net48/FlashUpdate.exe
   ;;
 part)
-  exe="$PWD/002_part/src/bin/Debug/net48/板厚检测分析软件.exe"
+  exe="$PWD/楼板数据处理软件/bin/Debug/net48/板厚检测分析软件.exe"
   printf '%s\n' "HD000001 板 120 118 121 119 125 114" "HD000002 梁 150 149 152 151" "HD000003 柱 200 $(seq -s ' ' 190 2 230)" > "$work/data.txt"
   python3 stubs/instrument.py --data "$work/data.txt" & pids+=($!)
   python3 stubs/update_server.py "$work/server" --port 8766 --software "$exe" 2>/dev/null & pids+=($!)
