@@ -136,7 +136,7 @@ namespace FlashUpdate
             {
                 for (int i = 0; i < readBuffer.Length; i++)
                 {
-                    if (verReceived + i < 4)
+                    if (verReceived + i < verInfo.Length)
                     {
                         verInfo[verReceived + i] = readBuffer[i];
                     }
@@ -534,7 +534,7 @@ namespace FlashUpdate
         private void IsUpdateFromVer()
         {
             bool IsShowDialog = false;
-            for (int i = 1; i < 4; i++)
+            for (int i = 1; i < verUrl.Length; i++)
             {
                 if (verUrl[i] > verInfo[i])//至少有一个小于
                 {
@@ -698,21 +698,21 @@ namespace FlashUpdate
                 verUrlPath = url + "/color/ver.cfg";
                 binUrlPath = url + "/color/jwdz-gjlb.bin";
             }
-            else if (verInfo[0] == (byte)0xa8)
+            else if (verInfo[0] == 0xa8)
             {
                 modelStr = "calrenor-gjxs.bin";
                 verUrlPath = url + "/color/ver.cfg";
                 binUrlPath = url + "/color/calrenor-gjxs.bin";
             }
 
-            else if (verInfo[0] == (byte)0xa9)
+            else if (verInfo[0] == 0xa9)
             {
                 modelStr = "zx-gjxs.bin";
                 verUrlPath = url + "/color/ver.cfg";
                 binUrlPath = url + "/color/zx-gjxs.bin";
             }
 
-            else if (verInfo[0] == (byte)0xaa)
+            else if (verInfo[0] == 0xaa)
             {
                 modelStr = "ylb-gjxs.bin";
                 verUrlPath = url + "/color/ver.cfg";
