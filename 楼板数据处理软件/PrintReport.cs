@@ -4,7 +4,6 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using 楼板数据处理软件;
 
 namespace 楼板数据处理软件
 {
@@ -65,7 +64,6 @@ namespace 楼板数据处理软件
         private void printDoc_BeginPrint(object sender, PrintEventArgs e)
         {
             //打印测厚数据初始化
-            rows = 0;
             rows = 0;
             first = true;
             dataN = 0;
@@ -166,16 +164,12 @@ namespace 楼板数据处理软件
         /// </summary>
         private int PreviewDisplayWidth()
         {
-            Int32 width = 0;
-            width = (Int32)((printDoc.DefaultPageSettings.Bounds.Width + (3 * printDoc.DefaultPageSettings.HardMarginY)) * PrintPreviewZoom);
-            return width;
+            return (Int32)((printDoc.DefaultPageSettings.Bounds.Width + (3 * printDoc.DefaultPageSettings.HardMarginY)) * PrintPreviewZoom);
         }
 
         private int PreviewDisplayHeight()
         {
-            Int32 height = 0;
-            height = (Int32)((printDoc.DefaultPageSettings.Bounds.Height + (3 * printDoc.DefaultPageSettings.HardMarginX)) * PrintPreviewZoom);
-            return height;
+            return (Int32)((printDoc.DefaultPageSettings.Bounds.Height + (3 * printDoc.DefaultPageSettings.HardMarginX)) * PrintPreviewZoom);
         }
 
         /// <summary>
@@ -474,7 +468,7 @@ namespace 楼板数据处理软件
                     // Relative deviation is shown in percent, so -2 against 120 gives -1.67%. The
                     // division is done in double, so a zero design value prints a non-number
                     // instead of throwing.
-                    e.Graphics.DrawString(((double)(tmpData.Value[r] - tmpData.SetValue) / (double)tmpData.SetValue * 100).ToString("0.00")  + "%",
+                    e.Graphics.DrawString(((double)(tmpData.Value[r] - tmpData.SetValue) / tmpData.SetValue * 100).ToString("0.00")  + "%",
                         new Font("宋体", 12), Brushes.Black, rectf, centerFormat);
                     e.Graphics.DrawRectangle(Pens.Black, rect);
                     left += (int)sizebox.Width;
