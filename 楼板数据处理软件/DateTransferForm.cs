@@ -249,7 +249,7 @@ namespace 楼板数据处理软件
         public static void DataRecovery(List<byte> vs)
         {
             int lenths = 0;
-            int gongjGsum = 0;
+            int memberCount = 0;
             // A byte, so the checksum is the payload sum modulo 256. For example, bytes 200 and
             // 100 sum to 44.
             byte sum=0;
@@ -275,7 +275,7 @@ namespace 楼板数据处理软件
                     if (sum == vs[dataLen])
                     {
                         lenths = BitConverter.ToInt32(buff, 0);
-                        gongjGsum = BitConverter.ToInt32(buff, 4);
+                        memberCount = BitConverter.ToInt32(buff, 4);
                         // Drops the header payload and its checksum, so vs now starts at the first
                         // data frame.
                         vs.RemoveRange(0, dataLen + 1);
@@ -391,7 +391,7 @@ namespace 楼板数据处理软件
             i2 = 0;
             try
             {
-                for (int i = 0; i < gongjGsum; i++)
+                for (int i = 0; i < memberCount; i++)
                 {
                     DataLBY dly = new DataLBY();
                     dly.Value = new List<int>();

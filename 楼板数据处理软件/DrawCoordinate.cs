@@ -20,32 +20,32 @@ namespace 楼板数据处理软件
         /// <param name="sIndex">高亮显示的测点序号</param>
         public static void DrawXYCoordinate(Panel pan,List<int> data, int setValue, int sIndex)
         {
-            int motionX = 50;//原点x坐标
-            int motionY = pan.Width-50;//x轴右端x坐标
-            int yX = 30;//y轴顶端y坐标
-            int yY =pan.Height-50;//x轴y坐标
+            int originX = 50;//原点x坐标
+            int xAxisEnd = pan.Width-50;//x轴右端x坐标
+            int yAxisTop = 30;//y轴顶端y坐标
+            int originY =pan.Height-50;//x轴y坐标
             int num;//x轴的取值
             int number=data.Count;
             Bitmap map;
-            if (motionY < 1050 && yY < 200)
+            if (xAxisEnd < 1050 && originY < 200)
             {
                 map = new Bitmap(1050, 220);
-                motionY = 1050-30;
-                yY = 200-20;
+                xAxisEnd = 1050-30;
+                originY = 200-20;
             }
-            else if(motionY < 1050)
+            else if(xAxisEnd < 1050)
             {
-                map = new Bitmap(1050, yY+30);
-                motionY = 1020;
+                map = new Bitmap(1050, originY+30);
+                xAxisEnd = 1020;
             }
-            else if (yY < 200)
+            else if (originY < 200)
             {
-                map = new Bitmap(motionY + 30, 220);
-                yY = 200 - 20;
+                map = new Bitmap(xAxisEnd + 30, 220);
+                originY = 200 - 20;
             }
             else
             {
-                map = new Bitmap(motionY + 30, yY + 30); 
+                map = new Bitmap(xAxisEnd + 30, originY + 30); 
             }
           
             if (pan.Width < 1000) 
@@ -69,16 +69,16 @@ namespace 楼板数据处理软件
             //定义箭头
             pen.CustomEndCap = new AdjustableArrowCap(3, 4f);
 
-            Point start = new Point(motionX, yY);
-            Point end = new Point(num + 20, yY);
+            Point start = new Point(originX, originY);
+            Point end = new Point(num + 20, originY);
             g.DrawLine(pen, start, end);//绘制横坐标
 
-            start = new Point(motionX, yY);
-            end = new Point(motionX, yX - 20);
+            start = new Point(originX, originY);
+            end = new Point(originX, yAxisTop - 20);
             g.DrawLine(pen, start, end);//绘制纵坐标线坐标
 
             int top, base1;
-            float tranX = num - motionX, tranY = yY - yX;
+            float tranX = num - originX, tranY = originY - yAxisTop;
             if (setValue > data.Max())
             {
                 top = (setValue / 10) * 10 + 20;
@@ -97,8 +97,8 @@ namespace 楼板数据处理软件
             //纵坐标刻度值
             for (int i = 0; i <=4; i++)
             {
-                Point startDot = new Point(motionX, (int)((tranY * i) / 4) + yX);
-                Point endDot = new Point(motionX + 4, (int)((tranY * i) / 4) + yX);
+                Point startDot = new Point(originX, (int)((tranY * i) / 4) + yAxisTop);
+                Point endDot = new Point(originX + 4, (int)((tranY * i) / 4) + yAxisTop);
                 string yValue = ((top - (top - base1) * i / 4).ToString());
 
                 g.DrawLine(new Pen(Brushes.Black, 3), startDot, endDot);
@@ -106,12 +106,12 @@ namespace 楼板数据处理软件
                 StringFormat forMat = new StringFormat();
                 forMat.Alignment = StringAlignment.Far;//将文本与布局矩形的远边对齐
                 forMat.LineAlignment = StringAlignment.Center;
-                g.DrawString(yValue, new Font("宋体", 9), Brushes.Black, new Point(motionX - 5, (int)((tranY * i) / 4) + yX+1), forMat);
+                g.DrawString(yValue, new Font("宋体", 9), Brushes.Black, new Point(originX - 5, (int)((tranY * i) / 4) + yAxisTop+1), forMat);
 
                 if (i != 4)
                 {
-                    startDot = new Point(motionX, (int)((tranY * i) / 4) + yX);
-                    endDot = new Point(num, (int)((tranY * i) / 4) + yX);
+                    startDot = new Point(originX, (int)((tranY * i) / 4) + yAxisTop);
+                    endDot = new Point(num, (int)((tranY * i) / 4) + yAxisTop);
                     g.DrawLine(new Pen(Brushes.LightGray, 1), startDot, endDot);
                 }
             }
@@ -121,29 +121,29 @@ namespace 楼板数据处理软件
             {
                 for (int j = 0; j <number; j++)
                 {
-                    Point startDot = new Point((int)((tranX * j) / (number-1)) + motionX, yY - 4);
-                    Point endDot = new Point((int)((tranX * j )/ (number-1)) + motionX, yY);
-                    string xValue = (((number*j)/number) + 1).ToString();
+                    Point startDot = new Point((int)((tranX * j) / (number-1)) + originX, originY - 4);
+                    Point endDot = new Point((int)((tranX * j )/ (number-1)) + originX, originY);
+                    string xValue = (j + 1).ToString();
                     g.DrawLine(new Pen(Brushes.Black, 3), startDot, endDot);
-                    g.DrawString(xValue, new Font("宋体", 9), Brushes.Black, new Point((int)((tranX * j) / (number-1)) + motionX-5, yY + 5));
+                    g.DrawString(xValue, new Font("宋体", 9), Brushes.Black, new Point((int)((tranX * j) / (number-1)) + originX-5, originY + 5));
                 }
             }
             
             //画设计厚度值横线
             float ratio = tranY / (top - base1);
-            start = new Point(motionX, yX + (int)((top - setValue) * ratio));
-            end = new Point(num, yX + (int)((top - setValue) * ratio));
+            start = new Point(originX, yAxisTop + (int)((top - setValue) * ratio));
+            end = new Point(num, yAxisTop + (int)((top - setValue) * ratio));
             Pen pen1 = new Pen(Color.LightGreen, 2);
             pen1.DashStyle = DashStyle.Dash;
             g.DrawLine(pen1, start, end);
-            g.DrawString(setValue.ToString(), new Font("宋体", 9), Brushes.Green, new Point(motionX + 5, yX + (int)((top - setValue) * ratio) - 10));
+            g.DrawString(setValue.ToString(), new Font("宋体", 9), Brushes.Green, new Point(originX + 5, yAxisTop + (int)((top - setValue) * ratio) - 10));
             
             //画聚类点
             listPoints.Clear();
             if (number == 1)//只有1个数据时特殊处理
             {
-                int x1 = motionX;
-                int y1 = yX + (int)((top - data[0]) * ratio);
+                int x1 = originX;
+                int y1 = yAxisTop + (int)((top - data[0]) * ratio);
                 g.FillEllipse(Brushes.Blue, x1 - 3, y1 - 3, 6, 6);
                 listPoints.Add(new Point(x1, y1));
             }
@@ -151,8 +151,8 @@ namespace 楼板数据处理软件
             {
                 for (int i = 0; i < number; i++)
                 {
-                    int x1 = (int)((tranX * i) / (number - 1)) + motionX;
-                    int y1 = yX + (int)((top - data[i]) * ratio);
+                    int x1 = (int)((tranX * i) / (number - 1)) + originX;
+                    int y1 = yAxisTop + (int)((top - data[i]) * ratio);
                     g.FillEllipse(Brushes.Blue, x1 - 3, y1 - 3, 6, 6);
                     listPoints.Add(new Point(x1, y1));
                 }

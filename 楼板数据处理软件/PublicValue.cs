@@ -28,21 +28,21 @@ namespace 楼板数据处理软件
         /// List&lt;T&gt;, the as-cast also gives null. Elements must be serializable by
         /// DataContractSerializer.
         /// </summary>
-        public static List<T> Clone<T>(object List)
+        public static List<T> Clone<T>(object list)
         {
-            if (List == null)
+            if (list == null)
             {
                 return null;
             }
             using (Stream objStream = new MemoryStream())
             {
                 //格式化，用以将对象序列化或反序列化
-                DataContractSerializer bf = new DataContractSerializer(List.GetType());
-                bf.WriteObject(objStream, List);
+                DataContractSerializer serializer = new DataContractSerializer(list.GetType());
+                serializer.WriteObject(objStream, list);
                 // Rewinds the stream, otherwise ReadObject would start at the end of the written
                 // data.
                 objStream.Seek(0, SeekOrigin.Begin);
-                return bf.ReadObject(objStream) as List<T>;
+                return serializer.ReadObject(objStream) as List<T>;
             }
         }
 
@@ -70,21 +70,21 @@ namespace 楼板数据处理软件
             InheritanceFlags inherits = InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit;
             // The current user gets full control; "Users" may only read, so other accounts can't
             // change or delete the data.
-            FileSystemAccessRule readAllow = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User,
+            FileSystemAccessRule userFullControl = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User,
                                 FileSystemRights.FullControl,
                                 inherits,
                                 PropagationFlags.None,
                                 AccessControlType.Allow);
             //检查"Users"用户的权限，有则添加，无则修改。
-            FileSystemAccessRule readAllow2 = new FileSystemAccessRule(@"Users",
+            FileSystemAccessRule usersReadOnly = new FileSystemAccessRule(@"Users",
                                 FileSystemRights.ReadAndExecute,
                                 inherits,
                                 PropagationFlags.None,
                                 AccessControlType.Allow);
 
             bool isModified = false;
-            dirSecurity.ModifyAccessRule(AccessControlModification.Add, readAllow, out isModified);
-            dirSecurity.ModifyAccessRule(AccessControlModification.Add, readAllow2, out isModified);
+            dirSecurity.ModifyAccessRule(AccessControlModification.Add, userFullControl, out isModified);
+            dirSecurity.ModifyAccessRule(AccessControlModification.Add, usersReadOnly, out isModified);
             dirinfo.SetAccessControl(dirSecurity);
         }
     }
